@@ -19,7 +19,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.ContentControlCategory
         /// <summary>
         /// 依赖属性图标
         /// </summary>
-        public static readonly DependencyProperty IconProperty = DependencyProperty.Register("Icon", typeof(PackIconKind), typeof(NavigationItem), new PropertyMetadata(null));
+        public static readonly DependencyProperty IconProperty = DependencyProperty.Register("Icon", typeof(PackIconKind), typeof(NavigationItem), new PropertyMetadata(default(PackIconKind)));
         /// <summary>
         /// 图标
         /// </summary>

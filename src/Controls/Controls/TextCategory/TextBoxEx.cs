@@ -328,7 +328,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
                 DelecteButton = this.GetChildControl<Button>("DelecteButton");
 
-                PART_ComboBox = this.GetChildControl<ComboBox>("PART_ComboBxo");
+                PART_ComboBox = this.GetChildControl<ComboBox>("PART_ComboBox");
 
                 PART_Validation = this.GetChildControl<TextBlock>("PART_Validation");
 
@@ -459,7 +459,11 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
         /// </summary>
         private static void OnSelectedItemPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-
+            // A cleared list sets SelectedItem back to null, which is no pick.
+            if (e.NewValue != null)
+            {
+                (d as TextBoxEx).SetText();
+            }
         }
 
         /// <summary>
@@ -515,7 +519,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
         {
             if (PART_ComboBox != null)
             {
-                // Mirrors the combo box selection into SelectedItem; Text is left unchanged here.
+                // Mirrors the combo box selection into SelectedItem, whose change callback fills Text.
                 SelectedItem = PART_ComboBox.SelectedItem;
             }
         }
