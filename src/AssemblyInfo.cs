@@ -1,0 +1,4 @@
+using System.Windows;
+
+// The controls' default styles come from Themes/Generic.xaml in this assembly.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
