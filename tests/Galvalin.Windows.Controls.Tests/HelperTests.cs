@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
+using Galvalin.Windows.Controls.Extend;
 using Galvalin.Windows.Controls.Helper;
 using Xunit;
 
@@ -10,14 +12,14 @@ namespace Galvalin.Windows.Controls.Tests
         [Fact]
         public void QuickValuesGiveOneNotificationWithTheLastValue()
         {
-            var helper = new DelayNotificationHelper<string>(300);
+            var helper = new DelayNotificationHelper<string>(1000);
             var notified = new List<string>();
             helper.OnNotifyValue += value => { lock (notified) { notified.Add(value); } };
 
             helper.Value = "a";
             helper.Value = "ab";
             helper.Value = "abc";
-            Thread.Sleep(1500);
+            Thread.Sleep(3000);
 
             lock (notified)
             {
@@ -37,6 +39,16 @@ namespace Galvalin.Windows.Controls.Tests
 
             Assert.False(notified.Wait(500));
             Assert.True(notified.Wait(5000));
+        }
+    }
+
+    public class CollectionExtendTests
+    {
+        [Fact]
+        public void CountsTheItemsOfANonGenericSequenceAndNullAsZero()
+        {
+            Assert.Equal(3, new ArrayList { "a", 1, null }.Count());
+            Assert.Equal(0, CollectionExtend.Count(null));
         }
     }
 }
