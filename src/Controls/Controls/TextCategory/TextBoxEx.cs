@@ -494,7 +494,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
             // Only a popup whose Border directly holds a ScrollViewer gets the scroll hook; with
             // any other layout, loading more on scroll does not fire.
-            if (popup != null && (popup.Child as Border).Child is ScrollViewer)
+            if (popup != null && (popup.Child as Border)?.Child is ScrollViewer)
             {
                 scrollViewer = (ScrollViewer)(popup.Child as Border).Child;
 
