@@ -33,7 +33,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
         #endregion
 
-        #region DelayTextChangedCommand Proper ty
+        #region DelayTextChangedCommand Property
         /// <summary>
         /// Delayed text input trigger
         /// </summary>
@@ -336,7 +336,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
                 // The preview event is used so the click is seen before the text box's own mouse
                 // handling.
-                this.PreviewMouseLeftButtonUp += TextBoxEx_MouseLeftButtonUp;
+                this.PreviewMouseLeftButtonUp += TextBoxEx_PreviewMouseLeftButtonUp;
 
                 this.KeyDown += TextBoxEx_KeyDown;
 
@@ -344,9 +344,9 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
                 this.TextChanged += TextBoxEx_TextChanged;
 
-                PART_ComboBox.ManipulationBoundaryFeedback += PART_ListBox_ManipulationBoundaryFeedback;
+                PART_ComboBox.ManipulationBoundaryFeedback += PART_ComboBox_ManipulationBoundaryFeedback;
 
-                PART_ComboBox.SelectionChanged += PART_ListBox_SelectionChanged;
+                PART_ComboBox.SelectionChanged += PART_ComboBox_SelectionChanged;
 
                 PART_ComboBox.DropDownOpened += PART_ComboBox_DropDownOpened;
 
@@ -508,14 +508,14 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
             // Returns keyboard focus to the text box so typing continues while the list is shown.
             this.Focus();
         }
-        private void PART_ListBox_ManipulationBoundaryFeedback(object sender, ManipulationBoundaryFeedbackEventArgs e)
+        private void PART_ComboBox_ManipulationBoundaryFeedback(object sender, ManipulationBoundaryFeedbackEventArgs e)
         {
             // Raised when a touch pan runs past the scroll edge and treated as reaching the
             // bottom; the command receives true here and null from the scroll path.
             OnSrcollViewRowBottomCommand?.Execute(true);
         }
 
-        private void PART_ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void PART_ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (PART_ComboBox != null)
             {
@@ -578,7 +578,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
         /// <summary>
         /// Click the input box to pop up the drop -down data display -box information (if any)
         /// </summary>
-        private void TextBoxEx_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void TextBoxEx_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Clicking opens the list only when the source has items and the list is closed.
             if (ItemsSource.Count() > 0 && !PART_ComboBox.IsDropDownOpen)
