@@ -34,7 +34,7 @@ public class WindowEx : Window, IValidationRegister
             ValidationRegister = new(this);
 
             ShowInTaskbar = false;
-            this.SourceInitialized += new EventHandler(WindowTopEx_SourceInitialized);
+            this.SourceInitialized += WindowEx_SourceInitialized;
             PreviewKeyUp += (sender, e) =>
             {
                 if (e.Key == Key.Escape)
@@ -46,7 +46,7 @@ public class WindowEx : Window, IValidationRegister
 
             Border border = new Border();
             // Clicking the overlay on the owner closes this window.
-            border.MouseUp += (sender1, e1) => this.Close();
+            border.MouseUp += (sender, e) => this.Close();
 
             // Owner must be set before choosing the startup location; with no main window the
             // dialog centres on screen.
@@ -94,14 +94,13 @@ public class WindowEx : Window, IValidationRegister
     /// <summary>
     /// Runs once the native handle exists, which the system-menu calls need.
     /// </summary>
-    private void WindowTopEx_SourceInitialized(object? sender, EventArgs e)
+    private void WindowEx_SourceInitialized(object? sender, EventArgs e)
     {
         IntPtr hWnd = new System.Windows.Interop.WindowInteropHelper(this).Handle;
         IntPtr hMenu = GetSystemMenu(hWnd, 0);
 
-        int cnt = GetMenuItemCount(hMenu);
         // Removes from the end so earlier positions stay valid as items are deleted.
-        for (int i = cnt - 1; i >= 0; i--)
+        for (int i = GetMenuItemCount(hMenu) - 1; i >= 0; i--)
         {
             RemoveMenu(hMenu, i, MF_BYPOSITION | MF_DISABLED);
         }

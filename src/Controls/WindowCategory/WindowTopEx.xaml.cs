@@ -65,7 +65,7 @@ namespace Galvalin.Windows.Controls.Controls.WindowCategory
 					// This stretches the overlay up over the owner's title area. For example, a
 					// 600 high owner with 548 high content gives -52. It keeps -52 when there is
 					// no owner or its content is not a FrameworkElement.
-					offsetY = -(Owner.ActualHeight - ((FrameworkElement)((ContentControl)Owner).Content).ActualHeight);
+					offsetY = -(Owner.ActualHeight - ((FrameworkElement)Owner.Content).ActualHeight);
 				}
 				catch (Exception exception)
 				{
@@ -85,9 +85,9 @@ namespace Galvalin.Windows.Controls.Controls.WindowCategory
 					{
 
 						// The dim overlay is shown only when the owner's content is a Grid.
-						if (((ContentControl)Owner).Content is Grid)
+						if (Owner.Content is Grid)
 						{
-							grid = (Grid)((ContentControl)Owner).Content;
+							grid = (Grid)Owner.Content;
 						}
 
 						grid?.Children.Add(border);
