@@ -57,7 +57,7 @@ namespace Galvalin.Windows.Controls.Controls.Controls.ContentControlCategory
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            this.MouseLeftButtonDown += delegate (object sender1, MouseButtonEventArgs e1)
+            this.MouseLeftButtonDown += delegate (object sender, MouseButtonEventArgs e)
             {
                 // This only ever sets the value to true. Clearing the selection is up to whoever
                 // handles IsCheckChanged or sets IsChecked.
@@ -71,12 +71,12 @@ namespace Galvalin.Windows.Controls.Controls.Controls.ContentControlCategory
         /// <param name="e"></param>
         private static void OnIsCheckedPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var i = d as NavigationItem;
+            var item = d as NavigationItem;
             // The handler runs only when at least one subscriber is attached.
-            if (i.IsCheckChanged != null && e.NewValue != e.OldValue)
+            if (item.IsCheckChanged != null && e.NewValue != e.OldValue)
             {
                 // Passes the item itself and its new selected state.
-                i.IsCheckChanged(i, i.IsChecked);
+                item.IsCheckChanged(item, item.IsChecked);
             }
         }
     }
