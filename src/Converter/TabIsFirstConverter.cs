@@ -15,31 +15,31 @@ public class TabIsFirstConverter : IMultiValueConverter
     {
         try
         {
-            dynamic visibilityList = values[1];
-            dynamic currentVisibility = values[0];
+            dynamic tabList = values[1];
+            dynamic currentTab = values[0];
 
             // values[1] is the full list and values[0] this tab; both are resolved at runtime via
             // dynamic, so any list with IndexOf and items with Visibility work.
-            if (visibilityList.IndexOf(currentVisibility) == 0)
+            if (tabList.IndexOf(currentTab) == 0)
             {
                 return Visibility.Hidden;
             }
 
-            bool isPreVisibilityIsHidden = true;
+            bool arePreviousTabsHidden = true;
 
             // Scans every earlier tab; one Visible predecessor is enough to turn the flag false.
-            for (int i = visibilityList.IndexOf(currentVisibility) - 1; i > -1; i--)
+            for (int i = tabList.IndexOf(currentTab) - 1; i > -1; i--)
             {
-                isPreVisibilityIsHidden
-                    &= visibilityList[i].Visibility != Visibility.Visible;
+                arePreviousTabsHidden
+                    &= tabList[i].Visibility != Visibility.Visible;
             }
 
-            if (isPreVisibilityIsHidden)
+            if (arePreviousTabsHidden)
             {
                 return Visibility.Hidden;
             }
 
-            if (currentVisibility.Visibility != Visibility.Visible)
+            if (currentTab.Visibility != Visibility.Visible)
             {
                 return Visibility.Hidden;
             }
