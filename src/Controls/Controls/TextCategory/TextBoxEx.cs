@@ -494,9 +494,9 @@ namespace Galvalin.Windows.Controls.Controls.Controls.TextCategory
 
             // Only a popup whose Border directly holds a ScrollViewer gets the scroll hook; with
             // any other layout, loading more on scroll does not fire.
-            if (popup != null && (popup.Child as Border)?.Child is ScrollViewer)
+            if (popup != null && (popup.Child as Border)?.Child is ScrollViewer child)
             {
-                scrollViewer = (ScrollViewer)(popup.Child as Border).Child;
+                scrollViewer = child;
 
                 // The drop-down can open many times over the same ScrollViewer; removing first
                 // keeps one scroll handler.
